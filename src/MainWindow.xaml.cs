@@ -8,6 +8,7 @@ using QManagement.Models;
 using QManagement.Ticket;
 using QManagement.UserControls;
 using System;
+using System.Net.NetworkInformation;
 using System.Windows;
 using System.Windows.Input;
 
@@ -23,17 +24,20 @@ namespace QManagement
         private bool loggingWindowOpen = false;
         private bool isNetworkAvailable = false;
         private readonly ILogger<MainWindow> _logger;
-        private readonly CallbackObjectForJs _callback = new();
+        private readonly IWebView2CallbackHandler _callback;
 
         public MainWindow(
             ILogger<MainWindow> logger, 
-            ITerminalConfigurationProvider terminalConfigurationProvider)
+            ITerminalConfigurationProvider terminalConfigurationProvider,
+            IWebView2CallbackHandler callback)
         {
             InitializeComponent();
 
             _logger = logger;
+            _callback = callback;
 
-            terminalConfigurationProvider.TerminalConfigurationUpdated += TerminalConfigurationUpdated;
+            terminalConfigurationProvider.TerminalConfigurationUpdated += configuration =>
+                Dispatcher.Invoke(() => TerminalConfigurationUpdated(configuration));
 
             if (terminalConfigurationProvider.IsConfigurationSet())
             {
@@ -47,7 +51,15 @@ namespace QManagement
 
             mainGrid.PreviewKeyDown += AdminLoggingWindowOpen;
 
-            _callback.PrintTicketEvent += PrintTicket;
+            _callback.PrintEvent += PrintTicket;
+
+            NetworkChange.NetworkAvailabilityChanged += (sender, e) => Dispatcher.Invoke(() =>
+            {
+                if (e.IsAvailable != isNetworkAvailable)
+                {
+                    NetworkStatusChanged();
+                }
+            });
         }
 
         private void AdminLoggingWindowOpen(object sender, KeyEventArgs e)

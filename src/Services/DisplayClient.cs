@@ -14,11 +14,13 @@ namespace QManagement.Services
     {
         private readonly HttpClient httpClient;
         private readonly ILogger<DisplayClient> logger;
+        private readonly ITerminalConfigurationProvider terminalConfigurationProvider;
 
-        public DisplayClient(HttpClient httpClient, ILogger<DisplayClient> logger)
+        public DisplayClient(HttpClient httpClient, ILogger<DisplayClient> logger, ITerminalConfigurationProvider terminalConfigurationProvider)
         {
             this.httpClient = httpClient;
             this.logger = logger;
+            this.terminalConfigurationProvider = terminalConfigurationProvider;
         }
 
         public async Task<LocationLedDisplays> GetLocationIps(TerminalConfiguration configuration, int id)
@@ -48,7 +50,7 @@ namespace QManagement.Services
                 logger.LogInformation("Get data for location schedule");
 
                 var uri = configuration.ServerRootUrl + "/api/location/schedule" + 
-                    "/" + UrlEncoder.Default.Encode(UrlEncoder.Default.Encode(configuration.TerminalToken ?? string.Empty));
+                    "/" + EncodeToken(configuration);
 
                 var responseString = await httpClient.GetStringAsync(uri);
                 LocationSchedule schedule = JsonConvert.DeserializeObject<LocationSchedule>(responseString);
@@ -85,6 +87,34 @@ namespace QManagement.Services
         public async Task CheckInternet(TerminalConfiguration configuration)
         {
             await httpClient.GetStringAsync(configuration.ServerRootUrl);
+        }
+
+        public async Task SendNotification(string messageKey)
+        {
+            if (!terminalConfigurationProvider.IsConfigurationSet())
+            {
+                return;
+            }
+
+            try
+            {
+                logger.LogInformation("Send notification: " + messageKey);
+
+                var configuration = terminalConfigurationProvider.Get();
+                var uri = configuration.ServerRootUrl + "/api/terminal/notification" +
+                    "/" + EncodeToken(configuration) + "/" + messageKey;
+
+                await httpClient.GetStringAsync(uri);
+            }
+            catch (Exception ex)
+            {
+                logger.LogError(ex, "Error sending notification " + messageKey);
+            }
+        }
+
+        private static string EncodeToken(TerminalConfiguration configuration)
+        {
+            return UrlEncoder.Default.Encode(UrlEncoder.Default.Encode(configuration.TerminalToken ?? string.Empty));
         }
     }
 }

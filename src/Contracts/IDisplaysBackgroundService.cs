@@ -1,0 +1,9 @@
+namespace QManagement.Contracts
+{
+    public interface IDisplaysBackgroundService
+    {
+        void Start();
+
+        Task StopAsync();
+    }
+}

@@ -1,0 +1,9 @@
+using QManagement.Services.PrinterStatusService;
+
+namespace QManagement.Contracts
+{
+    public interface IPrinterStatusScanner
+    {
+        PrinterStatusProperties? GetPrinterStatus();
+    }
+}
