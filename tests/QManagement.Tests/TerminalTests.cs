@@ -18,8 +18,14 @@ namespace QManagement.Tests
         private static readonly TimeSpan Timeout = TimeSpan.FromSeconds(10);
 
         private readonly string configDirectory = Directory.CreateTempSubdirectory().FullName;
+        private readonly string configFilePath;
         private readonly ServerHandler server = new();
         private IHost? host;
+
+        public TerminalTests()
+        {
+            configFilePath = Path.Combine(configDirectory, "config.json");
+        }
 
         public void Dispose()
         {
@@ -35,7 +41,7 @@ namespace QManagement.Tests
 
             var updated = new TaskCompletionSource<TerminalConfiguration>();
             provider.TerminalConfigurationUpdated += configuration => updated.TrySetResult(configuration);
-            File.WriteAllText(Path.Combine(configDirectory, "config.json"), Configuration);
+            File.WriteAllText(configFilePath, Configuration);
 
             var configuration = await updated.Task.WaitAsync(Timeout);
             Assert.Equal(("http://server.test", 30, "terminal-1"), (configuration.ServerRootUrl, configuration.TelemetryInterval, configuration.TerminalToken));
@@ -115,7 +121,6 @@ namespace QManagement.Tests
 
         private IServiceProvider Start(string configuration)
         {
-            var configFilePath = Path.Combine(configDirectory, "config.json");
             File.WriteAllText(configFilePath, configuration);
 
             host = new HostBuilder()
