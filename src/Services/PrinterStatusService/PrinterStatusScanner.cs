@@ -14,6 +14,11 @@ namespace QManagement.Services.PrinterStatusService
         private PrinterScanningState printerScanSafe;
 
         /// <summary>
+        /// Guards the printer scanning state.
+        /// </summary>
+        private readonly object printerScanLock = new object();
+
+        /// <summary>
         /// Printer handler initialization.
         /// </summary>
         private readonly IPrinterStatusHandler printerStatusHandler;
@@ -48,7 +53,7 @@ namespace QManagement.Services.PrinterStatusService
         /// <returns><see cref="PrinterStatusProperties"/> object.</returns>
         public PrinterStatusProperties GetPrinterStatus()
         {
-            lock ((object)this.printerScanSafe)
+            lock (this.printerScanLock)
             {
                 if (this.printerScanSafe == PrinterScanningState.Scanning)
                 {
@@ -69,7 +74,7 @@ namespace QManagement.Services.PrinterStatusService
             {
                 Thread.Sleep(1000);
 
-                lock ((object)this.printerScanSafe)
+                lock (this.printerScanLock)
                 {
                     if (this.printerScanSafe == PrinterScanningState.Done)
                     {
@@ -89,7 +94,7 @@ namespace QManagement.Services.PrinterStatusService
         /// <param name="e">Printer related information passed through event handling.</param>
         private void PrinterPropertiesRefreshed(object sender, PrinterStatusEventArgs e)
         {
-            lock ((object)this.printerScanSafe)
+            lock (this.printerScanLock)
             {
                 if (this.printerScanSafe != PrinterScanningState.Scanning)
                 {
