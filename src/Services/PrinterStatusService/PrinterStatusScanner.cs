@@ -11,7 +11,7 @@ namespace QManagement.Services.PrinterStatusService
         /// <summary>
         /// Printer scanning state.
         /// </summary>
-        private PrinterScanningState printerScanSafe;
+        private PrinterScanningState printerScanningState;
 
         /// <summary>
         /// Guards the printer scanning state.
@@ -55,12 +55,12 @@ namespace QManagement.Services.PrinterStatusService
         {
             lock (this.printerScanLock)
             {
-                if (this.printerScanSafe == PrinterScanningState.Scanning)
+                if (this.printerScanningState == PrinterScanningState.Scanning)
                 {
                     return null;
                 }
 
-                this.printerScanSafe = PrinterScanningState.Scanning;
+                this.printerScanningState = PrinterScanningState.Scanning;
 
                 lock (properties)
                 {
@@ -76,9 +76,9 @@ namespace QManagement.Services.PrinterStatusService
 
                 lock (this.printerScanLock)
                 {
-                    if (this.printerScanSafe == PrinterScanningState.Done)
+                    if (this.printerScanningState == PrinterScanningState.Done)
                     {
-                        lock ((object)properties)
+                        lock (properties)
                         {
                             return properties;
                         }
@@ -96,12 +96,12 @@ namespace QManagement.Services.PrinterStatusService
         {
             lock (this.printerScanLock)
             {
-                if (this.printerScanSafe != PrinterScanningState.Scanning)
+                if (this.printerScanningState != PrinterScanningState.Scanning)
                 {
                     return;
                 }
 
-                this.printerScanSafe = PrinterScanningState.Done;
+                this.printerScanningState = PrinterScanningState.Done;
 
                 if (e != null)
                 {
