@@ -32,11 +32,9 @@ namespace QManagement.Services
                 FailMessageKey = printerStatusProperties?.ToMessageKey() ?? string.Empty
             };
 
-            var httpClient = displayClient;
-
             if (!eventArgs.IsSuccesfull || (printerStatusProperties != null && printerStatusProperties.IsLowOnPaper))
             {
-                _ = Task.Run(async () => await httpClient.SendNotification(eventArgs.FailMessageKey));
+                _ = Task.Run(async () => await displayClient.SendNotification(eventArgs.FailMessageKey));
             }
 
             CheckEvent?.Invoke(this, eventArgs);
@@ -56,9 +54,7 @@ namespace QManagement.Services
             {
                 if (printerStatusProperties != null && printerStatusProperties.IsLowOnPaper)
                 {
-                    var httpClient = displayClient;
-
-                    _ = Task.Run(async () => await httpClient.SendNotification(eventArgs.FailMessageKey));
+                    _ = Task.Run(async () => await displayClient.SendNotification(eventArgs.FailMessageKey));
                 }
 
                 var jsonSerializerOptions = new JsonSerializerOptions { PropertyNameCaseInsensitive = true };
@@ -69,9 +65,7 @@ namespace QManagement.Services
             }
             else
             {
-                var httpClient = displayClient;
-
-                _ = Task.Run(async () => await httpClient.SendNotification(eventArgs.FailMessageKey));
+                _ = Task.Run(async () => await displayClient.SendNotification(eventArgs.FailMessageKey));
 
                 CheckEvent?.Invoke(this, eventArgs);
             }
