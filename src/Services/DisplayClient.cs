@@ -39,7 +39,7 @@ namespace QManagement.Services
             catch (Exception ex)
             {
                 logger.LogError(ex, "Error getting data for location displays");
-                return await Task.FromResult(new LocationLedDisplays());
+                return new LocationLedDisplays();
             }
         }
 
